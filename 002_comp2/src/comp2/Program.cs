@@ -116,8 +116,7 @@ namespace Comp2
                     if (i + 1 == c1arr.Length)
                     {
                         if (!shortoutput)
-                            Console.WriteLine("Diff at index {0}: 1. \"{1}\" <-> \"{2}\".", i, cs1, cs2);
-                        return result;
+                            Console.WriteLine("Diff at index {0}: 1. \"{1}\" <-> \"{2}\".", i + 1 - cs1.Length, cs1, cs2);
                     }
                 }
                 else
@@ -125,7 +124,7 @@ namespace Comp2
                     if (cs1.Length != 0)
                     {
                         if (!shortoutput)
-                            Console.WriteLine("Diff at index {0}: 1. \"{1}\" <-> \"{2}\".", i, cs1, cs2);
+                            Console.WriteLine("Diff at index {0}: 1. \"{1}\" <-> \"{2}\".", i - cs1.Length, cs1, cs2);
                         cs1 = "";
                         cs2 = "";
                     }
