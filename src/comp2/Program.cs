@@ -111,8 +111,8 @@ namespace Comp2
                 {
                     result = false;
                     numdiffs++;
-                    cs1 += c1arr[i].ToString();
-                    cs2 += c2arr[i].ToString();
+                    cs1 += c1arr[i];
+                    cs2 += c2arr[i];
                     if (i + 1 == c1arr.Length)
                     {
                         if (!shortoutput)

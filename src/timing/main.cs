@@ -21,7 +21,7 @@ namespace timing
 			{
 				for (int i = 1; i < args.Length; i++)
 				{
-					appArgs += args[i].ToString() + " "; 
+					appArgs += args[i] + " "; 
 				}
 			} 
 		 
