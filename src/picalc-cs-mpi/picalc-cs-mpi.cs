@@ -31,7 +31,7 @@ namespace picalc_cs_mpi
             long     i64Result = 0L;
             long     i64Base = 10L;
 
-            while(c < 255 && c < numiterationsLength && PICALC_0_C <= strNumIterations[c] && PICALC_9_C >= strNumIterations[c])
+            while(c < byte.MaxValue && c < numiterationsLength && PICALC_0_C <= strNumIterations[c] && PICALC_9_C >= strNumIterations[c])
             {
                 i64Result = i64Base * i64Result + (strNumIterations[c] - PICALC_0_C);
                 if(i64Result > PICALC_MAX)
@@ -43,12 +43,12 @@ namespace picalc_cs_mpi
             }
 
             // Get pow(10, exponent) corresponding to 'e' exponential notation
-            if(c < 255 && c < numiterationsLength && (strNumIterations[c] == 'e' || strNumIterations[c] == 'E'))
+            if(c < byte.MaxValue && c < numiterationsLength && (strNumIterations[c] == 'e' || strNumIterations[c] == 'E'))
             {
                 c++;
 
                 long i64exponent = 0L;
-                while(c < 255 && c < numiterationsLength && PICALC_0_C <= strNumIterations[c] && PICALC_9_C >= strNumIterations[c])
+                while(c < byte.MaxValue && c < numiterationsLength && PICALC_0_C <= strNumIterations[c] && PICALC_9_C >= strNumIterations[c])
                 {
                     i64exponent = i64Base * i64exponent + (strNumIterations[c] - PICALC_0_C);
                     c++;
@@ -129,14 +129,14 @@ namespace picalc_cs_mpi
                     }
                 }
 
-                double flOut = CalcPiCSMPI(comm, iMPIRank, iMPIWorld, i64NumIterations);
+                double dPi = CalcPiCSMPI(comm, iMPIRank, iMPIWorld, i64NumIterations);
                 if(iMPIRank == iROOT)
                 {
 	                if(null != hpttimer)
 	                {
 	                    hpttimer.Stop(); 
 	                }
-                    Console.WriteLine("Pi={0:F15} ", flOut);
+                    Console.WriteLine("Pi={0:F15} ", dPi);
                     Console.WriteLine("picalc-cs-mpi, NumMPIProcesses={0:d}, NumIntervals={1:d}, Duration={2:F6} ",
                                      iMPIWorld, i64NumIterations,  hpttimer.Duration);
                 }	   
