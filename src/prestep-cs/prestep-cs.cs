@@ -20,8 +20,8 @@ namespace prestep_cs
             scheduler.Connect(args[0]);
 
             // Open the existing job that the prestep runs in.
-            int new_job_id = int.Parse(args[1]);
-            ISchedulerJob openjob = scheduler.OpenJob(new_job_id);
+            int job_id = int.Parse(args[1]);
+            ISchedulerJob openjob = scheduler.OpenJob(job_id);
 
             // Because we're doing this interactively and want our job spread 
             // across nodes immediately, turn off auto-calculating.
@@ -41,9 +41,9 @@ namespace prestep_cs
             openjob.MaximumNumberOfNodes = nodect;
 
             //  Create a task that runs the given command on the required nodes.
-            ISchedulerTask new_task32 = openjob.CreateTask();
-            new_task32.RequiredNodes = nodes;
-            new_task32.WorkDirectory = args[3];
+            ISchedulerTask new_task = openjob.CreateTask();
+            new_task.RequiredNodes = nodes;
+            new_task.WorkDirectory = args[3];
             string _t_cmd = args[4];
             string _t_out = PRESTEP_CS_DBLQT_C + args[5] + PRESTEP_CS_DBLQT_C;
             string _t_err = PRESTEP_CS_DBLQT_C + args[6] + PRESTEP_CS_DBLQT_C;
@@ -52,10 +52,10 @@ namespace prestep_cs
             {
                 _t_scriptgen_sz = args[7].Substring(6);
             }
-            new_task32.CommandLine = string.Format(_t_cmd, _t_out, _t_err, _t_scriptgen_sz);
-            new_task32.MinimumNumberOfNodes = nodect;
-            new_task32.MaximumNumberOfNodes = nodect;
-            openjob.AddTask(new_task32);
+            new_task.CommandLine = string.Format(_t_cmd, _t_out, _t_err, _t_scriptgen_sz);
+            new_task.MinimumNumberOfNodes = nodect;
+            new_task.MaximumNumberOfNodes = nodect;
+            openjob.AddTask(new_task);
             openjob.Commit();
             return 0;
         }
